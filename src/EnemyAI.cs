@@ -55,6 +55,7 @@ public class EnemyAI : MonoBehaviour, AIInterface {
 		actions[(int)CharacterState.Attack] = new ActionAttack();
 		actions[(int)CharacterState.GotoPoint] = new ActionWalkToPoint();
 		actions[(int)CharacterState.Patrol] = new ActionPatrol();
+		actions[(int)CharacterState.Guard] = new ActionPatrol();
 		actions[(int)CharacterState.Idle] = new ActionIdle();
 		actions[(int)CharacterState.StandingHello] = new ActionSayHello();
 		actions[(int)CharacterState.Sleep] = new ActionSleep();

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+/// <summary>
+/// The HUD's bottom tabs: tabs holds one ITabs object a BottomUIState. The CustomToggle's
+/// changeValueEvent shows the chosen tab and hides the rest.
+/// </summary>
+public class HudUI : MonoBehaviour
+{
+	public static event System.Action OnBack;
+
+	static HudUI mInstance;
+
+	public CustomToggle toggle;
+	public GameObject[] tabs = new GameObject[System.Enum.GetNames(typeof(BottomUIState)).Length];
+
+	BottomUIState mOpenTab;
+
+	void Awake()
+	{
+		mInstance = this;
+	}
+
+	public static HudUI GetInstance()
+	{
+		return mInstance;
+	}
+
+	void Start()
+	{
+		OnTabChanged(toggle.currentSelection);
+	}
+
+	public void OnTabChanged(int index)
+	{
+		mOpenTab = (BottomUIState)index;
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			if (i == index)
+			{
+				tabs[i].GetComponent<ITabs>().Show();
+			}
+			else
+			{
+				tabs[i].GetComponent<ITabs>().Hide();
+			}
+		}
+		toggle.HideNotification(index);
+	}
+
+	/// <summary>
+	/// The open tab shows no notification.
+	/// </summary>
+	public void ShowTabsNotification(BottomUIState state)
+	{
+		if (state != mOpenTab)
+		{
+			toggle.ShowNotification((int)state);
+		}
+	}
+
+	public void OnResume()
+	{
+		tabs[(int)mOpenTab].GetComponent<ITabs>().SelectFirstButton();
+	}
+
+	/// <summary>
+	/// The gamepad's B.
+	/// </summary>
+	public void Back()
+	{
+		if (OnBack != null)
+		{
+			OnBack();
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh engine stand-in with its own data folder, driven by the host's commands. Disposing it
+/// checks that no script threw.
+/// </summary>
+public sealed class Game : IDisposable
+{
+	readonly string mData = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	readonly TextWriter mConsole = Console.Out;
+	StringWriter mOutput = new StringWriter();
+
+	public Game(string scene = null)
+	{
+		Directory.CreateDirectory(mData);
+		Environment.SetEnvironmentVariable("GAME_DATA", mData);
+		StandIn.Reset();
+		UnityEngine.Random.InitState(1);
+		Scenes.Register();
+		Console.SetOut(mOutput);
+		if (scene != null)
+		{
+			StandIn.Load(scene);
+		}
+	}
+
+	/// <summary>
+	/// Runs host commands, one a line, and returns what they printed.
+	/// </summary>
+	public string Do(string commands)
+	{
+		mOutput.GetStringBuilder().Clear();
+		foreach (string line in commands.Split('\n'))
+		{
+			Host.Do(line);
+		}
+		return mOutput.ToString();
+	}
+
+	public static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(mConsole);
+		int exceptions = StandIn.Exceptions;
+		StandIn.Reset();
+		Directory.Delete(mData, true);
+		Assert.Equal(0, exceptions);
+	}
+}
