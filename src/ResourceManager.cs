@@ -24,6 +24,17 @@ public class ResourceManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Tells the listeners the counts loaded from the save.
+	/// </summary>
+	void Start()
+	{
+		if (OnUpdateResource != null)
+		{
+			OnUpdateResource();
+		}
+	}
+
 	public static ResourceManager GetInstance()
 	{
 		return mInstance;
