@@ -119,7 +119,7 @@ public class EnemyTests
 		EnemyAI first = Spawn(Enemies.wolf, 3f);
 		EnemyAI second = Spawn(Enemies.wolf, 5f);
 		game.Do("wait 0.1");
-		Assert.Equal(2, Enemies.attackingEnemies.Count);
+		Assert.Equal(new[] { first.gameObject, second.gameObject }, Enemies.attackingEnemies);
 		first.TakeDamage(100);
 		Assert.DoesNotContain("Victory", game.Do("wait 1"));
 		second.TakeDamage(100);
