@@ -16,9 +16,12 @@ public class JobsUI : MonoBehaviour
 		for (int i = 0; i < jobButtons.Length; i++)
 		{
 			JobData data = JobManager.GetInstance().JobsData[i];
-			jobButtons[i].GetComponentInChildren<Text>().text = LocalizationController.GetInstance().GetLocalizedJobName((Job)i);
 			jobButtons[i].gameObject.SetActive((Job)i != worker.myType && data.upgradeFrom == worker.myType
 				&& BuildingsManager.GetInstance().GetBuilding(data.requiredBuilding).gameObject.activeSelf);
+			if (jobButtons[i].gameObject.activeSelf)
+			{
+				jobButtons[i].GetComponentInChildren<Text>().text = LocalizationController.GetInstance().GetLocalizedJobName((Job)i);
+			}
 			jobButtons[i].interactable = data.requiresItem == JobRequirement.None
 				|| (data.requiresItem == JobRequirement.Item && ItemsManager.GetInstance().GetItemQuantity(data.requiredItem) > 0)
 				|| (data.requiresItem == JobRequirement.Resource && ResourceManager.GetInstance().GetResourceQuantity(data.requiredResource) > 0);

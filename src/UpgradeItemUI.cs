@@ -16,8 +16,11 @@ public class UpgradeItemUI : MonoBehaviour
 		for (int i = 0; i < itemButtons.Length; i++)
 		{
 			int quantity = ItemsManager.GetInstance().GetItemQuantity((Item)i);
-			itemButtons[i].GetComponentInChildren<Text>().text = LocalizationController.GetInstance().GetLocalizedItemName((Item)i) + " ( " + quantity + " )";
 			itemButtons[i].gameObject.SetActive(ItemsManager.GetInstance().ItemsData[i].slotTaken == slot && quantity > 0);
+			if (itemButtons[i].gameObject.activeSelf)
+			{
+				itemButtons[i].GetComponentInChildren<Text>().text = LocalizationController.GetInstance().GetLocalizedItemName((Item)i) + " ( " + quantity + " )";
+			}
 		}
 		unequipButton.gameObject.SetActive(WorkerUI.GetInstance().GetCurrentAI().HasItemInSlot(slot));
 	}

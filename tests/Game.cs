@@ -7,13 +7,13 @@ using Xunit;
 
 /// <summary>
 /// A fresh engine stand-in with its own data folder, driven by the host's commands. Disposing it
-/// checks that no script threw.
+/// checks that nothing threw.
 /// </summary>
 public sealed class Game : IDisposable
 {
 	readonly string mData = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	readonly TextWriter mConsole = Console.Out;
-	StringWriter mOutput = new StringWriter();
+	readonly StringWriter mOutput = new StringWriter();
 
 	public Game(string scene = null)
 	{
@@ -34,12 +34,12 @@ public sealed class Game : IDisposable
 	/// </summary>
 	public string Do(string commands)
 	{
-		mOutput.GetStringBuilder().Clear();
+		int start = mOutput.GetStringBuilder().Length;
 		foreach (string line in commands.Split('\n'))
 		{
 			Host.Do(line);
 		}
-		return mOutput.ToString();
+		return mOutput.ToString().Substring(start);
 	}
 
 	public static T Find<T>(string name) where T : Component
@@ -50,9 +50,9 @@ public sealed class Game : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(mConsole);
-		int exceptions = StandIn.Exceptions;
+		string log = mOutput.ToString();
 		StandIn.Reset();
 		Directory.Delete(mData, true);
-		Assert.Equal(0, exceptions);
+		Assert.False(log.Contains("Exception:"), log.Substring(log.IndexOf("Exception:") + 1));
 	}
 }
