@@ -156,7 +156,7 @@ public class WorkerListUI : MonoBehaviour
     {
         // Maps a position among visible buttons onto the 0..1 scroll range. With 5 visible
         // buttons, index 2 gives 0.5.
-        float p = (float)selectionIndex / (numberOfChilder - 1);
+        float p = numberOfChilder > 1 ? (float)selectionIndex / (numberOfChilder - 1) : 0f;
 
         Debug.Log("numberOfChilder = " + numberOfChilder + " , selectionIndex = " + selectionIndex + " , p = " + p);
 

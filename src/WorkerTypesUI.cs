@@ -121,7 +121,7 @@ public class WorkerTypesUI : MonoBehaviour
     {
         // Same mapping as WorkerListUI. For example, selectionIndex 1 of 3 visible buttons gives
         // 0.5.
-        float p = (float)selectionIndex / (numberOfChilder - 1);
+        float p = numberOfChilder > 1 ? (float)selectionIndex / (numberOfChilder - 1) : 0f;
 
         Debug.Log("numberOfChilder = " + numberOfChilder + " , selectionIndex = " + selectionIndex + " , p = " + p);
 

@@ -91,7 +91,7 @@ public class EnemyTests
 		chupacabra.TakeDamage(33);
 		Assert.Equal(29, chupacabra.GetHealth());
 		string log = game.Do("wait 2.5");
-		Assert.Equal(1, Regex.Matches(log, "change state to AreaAttack").Count);
+		Assert.Single(Regex.Matches(log, "change state to AreaAttack"));
 		Assert.Contains("change state to Attack", log.Substring(log.IndexOf("AreaAttack")));
 
 		EnemyAI wolf = Spawn(Enemies.wolf, 30f);
