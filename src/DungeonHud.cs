@@ -440,14 +440,14 @@ public class DungeonHud : MonoBehaviour
         foreach (var kvp in rqDictonary)
         {
             list[counter].Show(LocalizationController.GetInstance().GetLocalizedResourceName(kvp.Key), kvp.Value.ToString());
-            yield return new WaitForSeconds(0.5f);
+            yield return new WaitForSecondsRealtime(0.5f);
             counter++;
         }
 
         foreach (var kvp in iqDictonary)
         {
             list[counter].Show(LocalizationController.GetInstance().GetLocalizedItemName(kvp.Key), kvp.Value.ToString());
-            yield return new WaitForSeconds(0.5f);
+            yield return new WaitForSecondsRealtime(0.5f);
             counter++;
         }
     }

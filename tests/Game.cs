@@ -53,6 +53,6 @@ public sealed class Game : IDisposable
 		string log = mOutput.ToString();
 		StandIn.Reset();
 		Directory.Delete(mData, true);
-		Assert.False(log.Contains("Exception:"), log.Substring(log.IndexOf("Exception:") + 1));
+		Assert.False(log.Contains("Exception:"), log.Substring(System.Math.Max(0, log.IndexOf("Exception:"))));
 	}
 }
