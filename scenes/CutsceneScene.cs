@@ -8,6 +8,7 @@ public static class CutsceneScene
 	public static void Build()
 	{
 		Make.Core();
+		Make.Input();
 		Text text = Make.Text("CutsceneText", null);
 		CutsceneTextLocalization localization = text.gameObject.AddComponent<CutsceneTextLocalization>();
 		localization.myType = new[] { CutsceneTextParts.Arrival, CutsceneTextParts.Settlement, CutsceneTextParts.Night };
