@@ -39,9 +39,7 @@ namespace Steamworks
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodNone,
-        k_ELeaderboardUploadScoreMethodKeepBest,
-        k_ELeaderboardUploadScoreMethodForceUpdate
+        k_ELeaderboardUploadScoreMethodKeepBest
     }
 
     public struct LeaderboardFindResult_t
@@ -53,7 +51,6 @@ namespace Steamworks
     public struct LeaderboardScoreUploaded_t
     {
         public byte m_bSuccess;
-        public SteamLeaderboard_t m_hSteamLeaderboard;
         public int m_nScore;
         public byte m_bScoreChanged;
         public int m_nGlobalRankNew;
@@ -136,22 +133,21 @@ namespace Steamworks
             return SteamState.Post(new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = handle }, m_bLeaderboardFound = 1 });
         }
 
-        /// <summary>KeepBest leaves a higher stored score standing; an unknown board fails.</summary>
+        /// <summary>KeepBest, the one method: a higher stored score stands. An unknown board fails.</summary>
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
             ulong handle = hSteamLeaderboard.m_SteamLeaderboard;
             if (handle == 0 || handle > (ulong)SteamState.boards.Count)
             {
-                return SteamState.Post(new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
+                return SteamState.Post(new LeaderboardScoreUploaded_t { m_nScore = nScore });
             }
             string board = SteamState.boards[(int)handle - 1];
-            bool changed = !SteamState.Scores.TryGetValue(board, out int kept)
-                || (eLeaderboardUploadScoreMethod == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest ? nScore > kept : nScore != kept);
+            bool changed = !SteamState.Scores.TryGetValue(board, out int kept) || nScore > kept;
             if (changed)
             {
                 SteamState.Scores[board] = nScore;
             }
-            return SteamState.Post(new LeaderboardScoreUploaded_t { m_bSuccess = 1, m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore, m_bScoreChanged = (byte)(changed ? 1 : 0), m_nGlobalRankNew = 1 });
+            return SteamState.Post(new LeaderboardScoreUploaded_t { m_bSuccess = 1, m_nScore = nScore, m_bScoreChanged = (byte)(changed ? 1 : 0), m_nGlobalRankNew = 1 });
         }
 
         public static bool SetAchievement(string pchName)

@@ -113,7 +113,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void VictorySoundsOnlyWhenTheLastAttackerFalls()
+	public void VictorySoundsOnlyWhenTheLastAttackerFallsOrLeaves()
 	{
 		using Game game = new Game("world");
 		EnemyAI first = Spawn(Enemies.wolf, 3f);
@@ -122,8 +122,9 @@ public class EnemyTests
 		Assert.Equal(new[] { first.gameObject, second.gameObject }, Enemies.attackingEnemies);
 		first.TakeDamage(100);
 		Assert.DoesNotContain("Victory", game.Do("wait 1"));
-		second.TakeDamage(100);
-		Assert.Contains("Victory", game.Do("wait 1"));
+		second.transform.position = new Vector3(30f, 0f, 0f);
+		Assert.Contains("Victory", game.Do("wait 0.1"));
+		Assert.Empty(Enemies.attackingEnemies);
 	}
 
 	[Fact]

@@ -32,7 +32,10 @@ public class SettlementTests
 		game.Do("click Resume");
 		Assert.True(Time.timeScale == 1f && !blur.enabled && GameObject.Find("PauseScreen") == null);
 
-		game.Do("click AddResources\nclick Pause\nclick Restart\nwait 0.1");
+		game.Do("click AddResources");
+		Assert.Equal(1000, Save().resources[(int)Resource.Wood]);
+		Assert.Equal(100, Save().resources[(int)Resource.MeteorShards]);
+		game.Do("click Pause\nclick Restart\nwait 0.1");
 		Assert.Equal(0, Save().resources[(int)Resource.Wood]);
 		Assert.Contains("scene: world", game.Do("scene"));
 
