@@ -61,15 +61,18 @@ static class Make
 		return button;
 	}
 
-	public static GameObject Unique<T>(string name) where T : Component, new()
+	public static void Unique<T>(string name) where T : Component, new()
 	{
-		return UnityEngine.Object.FindObjectsOfType<T>().Length == 0 ? Add<T>(name).gameObject : null;
+		if (UnityEngine.Object.FindObjectsOfType<T>().Length == 0)
+		{
+			Add<T>(name);
+		}
 	}
 
 	/// <summary>
 	/// The event system and the gamepad detection with its input stack.
 	/// </summary>
-	public static ToggleControllerUI Input()
+	public static void Input()
 	{
 		Add<EventSystem>("EventSystem");
 		GameObject gamepad = Object("Gamepad");
@@ -77,7 +80,6 @@ static class Make
 		gamepad.AddComponent<InputStack>();
 		ToggleControllerUI hints = Add<ToggleControllerUI>("ControllerHints");
 		hints.hints = Object("GamepadHints", hints.transform, false);
-		return hints;
 	}
 
 	public static ControllerButtonInput Controls(GameObject screen)

@@ -156,7 +156,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-            return System.IO.File.Exists(file) ? new TextAsset { name = path, text = System.IO.File.ReadAllText(file) } as T : null;
+            return System.IO.File.Exists(file) ? new TextAsset { text = System.IO.File.ReadAllText(file) } as T : null;
         }
     }
 }
