@@ -99,7 +99,8 @@ public static class WorldScene
 		enemies.leftEdge.position = new Vector3(-20f, 0f, 0f);
 		enemies.wolf = Enemy("Wolf", EnemyType.Wolf, 30, 1, 5, false, Resource.Skin, Resource.Food);
 		enemies.chupacabra = Enemy("Chupacabra", EnemyType.Chupacabra, 60, 2, 10, true, Resource.Skin, Resource.Leather);
-		enemies.spider = Enemy("Spider", EnemyType.Spider, 40, 0, 8, true, Resource.Herbs, Resource.Gems);
+		enemies.spider = Enemy("Spider", EnemyType.Spider, 60, 0, 8, true, Resource.Herbs, Resource.Gems);
+		enemies.spider.GetComponent<EnemyAI>().CanBeKnockedBack = false;
 		enemies.bonesPrefab = StandIn.Prefab("Bones");
 		BattleAudio audio = enemies.gameObject.AddComponent<BattleAudio>();
 		audio.wolfAnnouncement = "event:/SFX/Battle/WolfAnnouncement";

@@ -1,9 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A villager: its job, name, trait, one item a slot (indexed by ItemSlot) and a selection marker.
-/// Its health is its Character's.
+/// Its health is its Character's. In the settlement it fights the enemies that attack it.
 /// </summary>
 public class AI : MonoBehaviour, AIInterface
 {
@@ -16,10 +17,84 @@ public class AI : MonoBehaviour, AIInterface
 	public Item[] items = new Item[System.Enum.GetNames(typeof(ItemSlot)).Length];
 
 	Character mCharacter;
+	List<GameObject> mAttackers = new List<GameObject>();
+	bool mFighting;
+	float mHomeX;
 
 	void Awake()
 	{
 		mCharacter = GetComponent<Character>();
+		mHomeX = transform.position.x;
+	}
+
+	void OnEnable()
+	{
+		EnemyManager.OnEnemiesListUpdate += OnEnemiesListUpdate;
+	}
+
+	void OnDisable()
+	{
+		EnemyManager.OnEnemiesListUpdate -= OnEnemiesListUpdate;
+	}
+
+	void OnDestroy()
+	{
+		EnemyManager.OnEnemiesListUpdate -= OnEnemiesListUpdate;
+	}
+
+	/// <summary>
+	/// The list is the manager's own, so each strike reads it as it is then.
+	/// </summary>
+	void OnEnemiesListUpdate(List<GameObject> attackers)
+	{
+		mAttackers = attackers;
+		if (!mFighting && IsAlive() && FirstLiveAttacker() != null)
+		{
+			mFighting = true;
+			StartCoroutine(fight());
+		}
+	}
+
+	EnemyAI FirstLiveAttacker()
+	{
+		foreach (GameObject attacker in mAttackers)
+		{
+			if (attacker.activeSelf && attacker.GetComponent<EnemyAI>().IsAlive())
+			{
+				return attacker.GetComponent<EnemyAI>();
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Walks to the first live attacker and strikes it every attack time until none is left, then
+	/// walks back to where it stood. A villager at zero health stays where it fell.
+	/// </summary>
+	IEnumerator fight()
+	{
+		EnemyAI target;
+		while (IsAlive() && (target = FirstLiveAttacker()) != null)
+		{
+			if (transform.position.x != target.transform.position.x)
+			{
+				mCharacter.MoveTo(target.transform.position.x, OnIdle);
+				yield return null;
+			}
+			else
+			{
+				yield return new WaitForSeconds(mCharacter.attackTime);
+				if (IsAlive())
+				{
+					target.TakeDamage(mCharacter.GetDamage());
+				}
+			}
+		}
+		mFighting = false;
+		if (IsAlive())
+		{
+			mCharacter.MoveTo(mHomeX, OnIdle);
+		}
 	}
 
 	public void ShowSelection(bool show)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -66,14 +67,13 @@ public class BuildTaskTests
 	public void SkinningTakesTheCorpseGivesItsLootAndRecyclesIt()
 	{
 		using Game game = new Game("world");
-		EnemyAI wolf = Object.Instantiate(EnemyManager.GetInstance().wolf, new Vector3(30f, 0f, 0f), Quaternion.identity).GetComponent<EnemyAI>();
-		wolf.OnSpawn(EnemyManager.GetInstance(), Hunger.WellFed, true, 30f, 30f);
 		Assert.Contains("SkinBeast: button not interactable", game.Do("wait 0.1\nshow"));
-		wolf.TakeDamage(100);
-		game.Do("wait 1\nclick SkinBeast\nwait 3.1");
-		Assert.Equal(1, Resources.GetResourceQuantity(Resource.Skin) + Resources.GetResourceQuantity(Resource.Food));
-		Assert.False(wolf.gameObject.activeSelf);
-		Assert.False(EnemyManager.GetInstance().CanSkinBeast());
-		Assert.Contains("SkinBeast: button not interactable", game.Do("show"));
+		Assert.Contains("SkinBeast: button\n", game.Do("phase Dusk\nwait 40\nshow"));
+		GameObject spider = EnemyManager.GetInstance().deadActorsList.Single();
+		string skinned = game.Do("click SkinBeast\nwait 3.5\nshow");
+		Assert.Equal(1, Resources.GetResourceQuantity(Resource.Herbs) + Resources.GetResourceQuantity(Resource.Gems));
+		Assert.Matches("FloatingText\\(Clone\\): \\+1 (Herbs|Gems)", skinned);
+		Assert.False(spider.activeSelf);
+		Assert.Contains("SkinBeast: button not interactable", skinned);
 	}
 }

@@ -46,43 +46,104 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void AWolfWalksInGuardsAttacksDiesAndIsPooledAndReused()
+	public void OnDayZeroTheVillagersKillTheSpiderWhoseCorpseTurnsToBonesAtDawn()
 	{
 		using Game game = new Game("world");
-		Save().gameDays = 1;
-		PlayerStateManager player = Object.FindObjectsOfType<PlayerStateManager>()[0];
-		game.Do("wait 0.1\nphase Dusk\nwait 8");
-		EnemyAI wolf = Enemies.liveActorsList.Single().GetComponent<EnemyAI>();
-		Assert.Contains(wolf.gameObject, Enemies.attackingEnemies);
-		Assert.Equal(CharacterState.GotoPoint, wolf.currentState);
-		game.Do("wait 4.5");
-		Assert.Equal(CharacterState.Guard, wolf.currentState);
-		Assert.True(wolf.transform.position.x < 0f);
-		game.Do("wait 5");
-		Assert.Equal(CharacterState.Attack, wolf.currentState);
-		Assert.True(player.health < 100 && (100 - player.health) % 5 == 0);
-
-		wolf.TakeDamage(100);
-		string death = game.Do("wait 1\nshow");
-		Assert.Contains("Message: A monster was killed!", death);
-		Assert.Equal(1, Save().wolvesKilled);
+		string night = game.Do("wait 0.1\nphase Dusk\nwait 40\nshow");
+		Assert.Single(Regex.Matches(night, "change state to AreaAttack"));
+		Assert.Contains("Message: A monster was killed!", night);
+		Assert.Contains("Posting achievement Fighter", night);
+		Assert.Contains("Fighter", SteamState.Set);
+		Assert.DoesNotContain("SurvivedForText", night);
 		Assert.True(Enemies.CanSkinBeast());
-		Assert.Contains("PlayOneShot event:/SFX/Battle/Victory", death);
 
+		game.Do("phase Dawn");
+		Assert.Equal(1, SaveLoadUtility.GetInstance().GetSaveSlot(SaveSlots.Slot1).spidersKilled);
+		GameObject bones = Enemies.bonesList.Single();
+		Assert.True(bones.activeSelf && bones.transform.position.x < 15f);
+		game.Do("phase Dusk");
+		Assert.False(bones.activeSelf);
+	}
+
+	[Fact]
+	public void OnDayThreeTheVillagersKillTheWolvesTheHornSoundsAfterTheLastAndTheyArePooled()
+	{
+		using Game game = new Game("world");
+		Save().gameDays = 3;
+		string night = game.Do("wait 0.1\nphase Dusk\nwait 40");
+		int wolves = int.Parse(Regex.Match(night, "spawning (\\d+) Wolf").Groups[1].Value);
+		Assert.Equal(wolves, Save().wolvesKilled);
+		Assert.Single(Regex.Matches(night, "Victory"));
+		Assert.True(night.IndexOf("Victory") > night.LastIndexOf("monster killed"));
+
+		GameObject[] corpses = Enemies.deadActorsList.ToArray();
 		game.Do("phase Dawn\nphase Dusk\nwait 1.6");
-		Assert.Same(wolf.gameObject, Enemies.liveActorsList.Single());
-		Assert.True(wolf.IsAlive() && wolf.gameObject.activeSelf);
-		game.Do("wait 8\nphase Dawn\nwait 12");
-		Assert.False(wolf.gameObject.activeSelf);
-		Assert.Equal(20f, wolf.transform.position.x);
-		Assert.Contains(wolf.gameObject, Enemies.recycledWolfStack);
+		Assert.Contains(Enemies.liveActorsList[0], corpses);
+		Assert.True(Enemies.liveActorsList[0].GetComponent<EnemyAI>().IsAlive());
+	}
+
+	[Fact]
+	public void VillagersStrikeTheFirstLiveAttackerThenTheNextThenGoBackAndTheDeadStayStill()
+	{
+		using Game game = new Game("world");
+		Save().gameDays = 3;
+		AI[] villagers = WorkerManager.GetInstance().GetAllWorkers().ToArray();
+		villagers[0].GetComponent<Character>().ReduceHealth(100);
+		Random.InitState(5);
+		game.Do("phase Dusk\nwait 6");
+		EnemyAI[] wolves = Enemies.attackingEnemies.Select(wolf => wolf.GetComponent<EnemyAI>()).ToArray();
+		Assert.True(wolves.Length > 1);
+		for (int i = 0; i < 300 && wolves[0].IsAlive(); i++)
+		{
+			Assert.All(wolves.Skip(1), wolf => Assert.Equal(wolf.GetMaxHealth(), wolf.GetHealth()));
+			Assert.Equal(-10f, villagers[0].transform.position.x);
+			game.Do("wait 0.1");
+		}
+		game.Do("wait 30");
+		Assert.All(wolves, wolf => Assert.False(wolf.IsAlive()));
+		Assert.Equal(new[] { -10f, -11f, -12f, -13f }, villagers.Select(villager => villager.transform.position.x));
+	}
+
+	[Fact]
+	public void VillagersKeepTheirWoundsSoALongSiegeEndsTheGame()
+	{
+		using Game game = new Game("world");
+		Save().gameDays = 6;
+		Character[] villagers = WorkerManager.GetInstance().GetAllWorkers().Select(villager => villager.GetComponent<Character>()).ToArray();
+		game.Do("wait 0.1");
+		for (int night = 0; night < 30 && Time.timeScale > 0f; night++)
+		{
+			int[] health = villagers.Select(villager => villager.GetHealth()).ToArray();
+			game.Do("phase Dusk\nwait 40\nphase Dawn\nwait 12");
+			Assert.All(villagers, (villager, i) => Assert.True(villager.GetHealth() <= health[i]));
+		}
+		Assert.Contains("SurvivedForText", game.Do("show"));
+	}
+
+	[Fact]
+	public void VictorySoundsWhenTheLastAttackerLeavesAtDawn()
+	{
+		using Game game = new Game("world");
+		Save().gameDays = 3;
+		Random.InitState(5);
+		game.Do("phase Dusk\nwait 5.5");
+		Assert.True(Enemies.attackingEnemies.Count > 1);
+		string dawn = game.Do("phase Dawn");
+		for (int i = 0; i < 100 && Enemies.attackingEnemies.Count > 0; i++)
+		{
+			Assert.DoesNotContain("Victory", dawn);
+			dawn = game.Do("wait 0.1");
+		}
+		Assert.Contains("Victory", dawn);
+		Assert.Equal(0, Save().wolvesKilled);
 	}
 
 	[Fact]
 	public void ArmorStaggerAndTheAreaAttackOncePerLife()
 	{
 		using Game game = new Game("world");
-		EnemyAI chupacabra = Spawn(Enemies.chupacabra, -8f);
+		GameObject.Find("Player").transform.position = new Vector3(-30f, 0f, 0f);
+		EnemyAI chupacabra = Spawn(Enemies.chupacabra, -30f);
 		game.Do("wait 0.1");
 		Assert.Equal(CharacterState.Attack, chupacabra.currentState);
 		chupacabra.TakeDamage(1);
@@ -99,32 +160,6 @@ public class EnemyTests
 		wolf.TakeDamage(5);
 		Assert.Equal(26, wolf.GetHealth());
 		Assert.Equal(CharacterState.Idle, wolf.currentState);
-	}
-
-	[Fact]
-	public void ASpiderKillSetsTheFighterAchievement()
-	{
-		using Game game = new Game("world");
-		Spawn(Enemies.spider, 30f).TakeDamage(100);
-		game.Do("wait 1");
-		Assert.Equal(1, Save().spidersKilled);
-		Assert.Contains("Fighter", SteamState.Set);
-		Assert.DoesNotContain("Fighter", SteamState.Stored);
-	}
-
-	[Fact]
-	public void VictorySoundsOnlyWhenTheLastAttackerFallsOrLeaves()
-	{
-		using Game game = new Game("world");
-		EnemyAI first = Spawn(Enemies.wolf, 3f);
-		EnemyAI second = Spawn(Enemies.wolf, 5f);
-		game.Do("wait 0.1");
-		Assert.Equal(new[] { first.gameObject, second.gameObject }, Enemies.attackingEnemies);
-		first.TakeDamage(100);
-		Assert.DoesNotContain("Victory", game.Do("wait 1"));
-		second.transform.position = new Vector3(30f, 0f, 0f);
-		Assert.Contains("Victory", game.Do("wait 0.1"));
-		Assert.Empty(Enemies.attackingEnemies);
 	}
 
 	[Fact]
