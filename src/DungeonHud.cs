@@ -409,6 +409,7 @@ public class DungeonHud : MonoBehaviour
     public void OnQuit()
     {
         buttonClick.PlaySound();
+        Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
     }
 

@@ -44,8 +44,8 @@ public class GameUI : MonoBehaviour {
 
     public void GameOver() {
         cameraWithBlur.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = true;
-        // A time scale of 0 freezes time-based gameplay behind the menu. Resume and Restart put it
-        // back to 1.
+        // A time scale of 0 freezes time-based gameplay behind the menu. Resume, Restart and Quit
+        // put it back to 1.
         Time.timeScale = 0f;
         hud.SetActive(false);
         gameOver.SetActive(true);
@@ -81,6 +81,7 @@ public class GameUI : MonoBehaviour {
 
     public void OnQuit() {
         RuntimeManager.PlayOneShot(menuButtonClick, transform.position);
+        Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
     }
 

@@ -47,10 +47,15 @@ public class SaveLoadUtility : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts a normal game in the current slot when it holds none.
+	/// Reads the current slot's file when no data is loaded yet, and starts a normal game there only
+	/// when the slot holds none.
 	/// </summary>
 	public SaveData GetCurrentSaveSlot()
 	{
+		if (currentData == null)
+		{
+			currentData = GetSaveSlot(currentSlot);
+		}
 		if (currentData == null)
 		{
 			NewGame(currentSlot, false);

@@ -11,8 +11,9 @@ public class FinalBattleTests
 	[Fact]
 	public void FightersAttackAndHealUntilTheBossFallsAndTheDaysArePosted()
 	{
-		using Game game = new Game("FinalBattle");
-		SaveLoadUtility.GetInstance().GetCurrentSaveSlot().gameDays = 12;
+		using Game game = new Game();
+		Game.WriteSlot1(new SaveData { gameDays = 12 });
+		StandIn.Load("FinalBattle");
 		string battle = game.Do("wait 0.1\nclick Attack\nwait 1\nshow");
 		Assert.Contains("Attack: button not interactable", battle);
 		Assert.Contains("AttackProgress: slider 0.5", battle);

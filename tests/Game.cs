@@ -42,6 +42,14 @@ public sealed class Game : IDisposable
 		return mOutput.ToString().Substring(start);
 	}
 
+	/// <summary>
+	/// Writes Slot1's file as an earlier session would have left it.
+	/// </summary>
+	public static void WriteSlot1(SaveData data)
+	{
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "Slot1.json"), JsonUtility.ToJson(data));
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();

@@ -48,6 +48,31 @@ public class SettlementTests
 	}
 
 	[Fact]
+	public void QuittingAPausedGameLeavesTheNextGameRunning()
+	{
+		using Game game = new Game("world");
+		game.Do("wait 0.1\nclick Pause\nclick Quit\nwait 0.1\nclick Slot1Load\nwait 0.1\nclick CollectWood\nwait 3.1");
+		Assert.Equal(10, Save().resources[(int)Resource.Wood]);
+		StandIn.Load("Dungeon");
+		Assert.Contains("scene: world", game.Do("wait 3\nclick Pause\nclick Quit\nwait 0.1\nclick Slot3Start\nclick Normal\nwait 12\nscene"));
+	}
+
+	[Fact]
+	public void ASceneStartedDirectlyContinuesSlot1()
+	{
+		using Game game = new Game();
+		SaveData slot1 = new SaveData { gameDays = 3 };
+		slot1.resources[(int)Resource.Wood] = 7;
+		Game.WriteSlot1(slot1);
+		StandIn.Load("world");
+		string screen = game.Do("wait 0.1\nclick Pause\nshow");
+		Assert.Contains("GameDaysText: Day 3", screen);
+		Assert.Contains("WoodQuantity: 7", screen);
+		Assert.Contains("GameDaysText: Day 4", game.Do("click Resume\nphase Dawn\nclick Pause\nshow"));
+		Assert.Equal(4, SaveLoadUtility.GetInstance().GetSaveSlot(SaveSlots.Slot1).gameDays);
+	}
+
+	[Fact]
 	public void HardcoreGameOverHasNoReload()
 	{
 		using Game game = new Game("world");
