@@ -14,12 +14,21 @@ public static class Host
 	public static void Main(string[] args)
 	{
 		Scenes.Register();
-		StandIn.Load(args.Length > 0 ? args[0] : "MainMenu");
+		Load(args.Length > 0 ? args[0] : "MainMenu");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
 			Do(line);
 		}
+	}
+
+	/// <summary>
+	/// Loads the scene and runs its first frame, so what is shown first is what a player sees.
+	/// </summary>
+	public static void Load(string scene)
+	{
+		StandIn.Load(scene);
+		StandIn.Run(1f / 30f);
 	}
 
 	public static void Do(string line)
@@ -110,6 +119,10 @@ public static class Host
 	{
 		foreach (GameObject g in StandIn.Live().Where(g => g.activeInHierarchy))
 		{
+			if (g.GetComponents<Component>().Length == 1 && g.transform.childCount == 0)
+			{
+				Console.WriteLine(g.name + ": shown");
+			}
 			foreach (Component c in g.GetComponents<Component>())
 			{
 				switch (c)

@@ -65,5 +65,6 @@ public static class MainMenuScene
 		sound.musicText = Make.Text("MusicText", sound.transform);
 		Make.Button("Sound", sound.transform, sound.ToggleSound);
 		Make.Button("Music", sound.transform, sound.ToggleMusic);
+		Make.Button("Gamepad", sound.transform, () => DetectGamepad.GetInstance().SetGamepadStatus(!DetectGamepad.GetInstance().GamepadEnabled()));
 	}
 }

@@ -36,8 +36,7 @@ public class BuildTaskTests
 	public void TheBuildTabIsNotifiedWhenWhatCanBeBuiltChanges()
 	{
 		using Game game = new Game("world");
-		GameObject notification = GameObject.Find("BuildNotification");
-		game.Do("wait 0.1");
+		GameObject notification = Object.FindObjectsOfType<CustomToggle>().Single().notifications[(int)BottomUIState.Build];
 		Assert.False(notification.activeSelf);
 		Resources.AddResource(Resource.Wood, 29, Resources.transform);
 		Assert.False(notification.activeSelf);

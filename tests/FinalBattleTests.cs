@@ -49,7 +49,7 @@ public class FinalBattleTests
 	public void TheLeaderboardKeepsTheBestScoreAndAchievementsAreStoredWithIt()
 	{
 		using Game game = new Game("FinalBattle");
-		Assert.Contains("STEAM LEADERBOARDS: Found - 1", game.Do("wait 0.1"));
+		Assert.Contains("STEAM LEADERBOARDS: Found - 1", game.Output);
 		GameCenter.GetInstance().PostAchievement("Fighter");
 		Assert.Contains("Fighter", SteamState.Set);
 		Assert.Empty(SteamState.Stored);

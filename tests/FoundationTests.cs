@@ -24,7 +24,8 @@ public class FoundationTests
 	public void ExecutionTestLogsInCallOrder()
 	{
 		using Game game = new Game("ExecutionTest");
-		string log = game.Do("wait 1");
+		game.Do("wait 1");
+		string log = game.Output;
 		string[] expected = { "entered start", "entered do", "called test1", "test1 start", "test1 end", "called test2", "test2 start", "test2 end" };
 		Assert.Equal(expected, log.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray());
 	}

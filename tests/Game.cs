@@ -25,7 +25,7 @@ public sealed class Game : IDisposable
 		Console.SetOut(mOutput);
 		if (scene != null)
 		{
-			StandIn.Load(scene);
+			Host.Load(scene);
 		}
 	}
 
@@ -49,6 +49,11 @@ public sealed class Game : IDisposable
 	{
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "Slot1.json"), JsonUtility.ToJson(data));
 	}
+
+	/// <summary>
+	/// All that was printed since the game was made.
+	/// </summary>
+	public string Output => mOutput.ToString();
 
 	public static T Find<T>(string name) where T : Component
 	{

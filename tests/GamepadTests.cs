@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -86,5 +87,21 @@ public class GamepadTests
 		game.Do("pad A\nwait 0.1");
 		Assert.Contains("scene: MainMenu", game.Do("scene"));
 		Assert.Null(SaveLoadUtility.GetInstance().GetSaveSlot(SaveSlots.Slot1));
+	}
+
+	[Fact]
+	public void TheMenusGamepadButtonTurnsThePadOffAndOn()
+	{
+		using Game game = new Game("MainMenu");
+		Assert.DoesNotContain("Normal: button", game.Do("show"));
+		Assert.Contains("GamepadHints: shown", game.Do("joystick Xbox\nwait 1.1\nshow"));
+		string off = game.Do("click Gamepad\npad A\nwait 0.1\nshow");
+		Assert.DoesNotContain("GamepadHints", off);
+		Assert.DoesNotContain("Normal: button", off);
+		Assert.Equal(CursorLockMode.None, Cursor.lockState);
+		Assert.Contains("\"Gamepad\":0", File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json")));
+		string on = game.Do("click Gamepad\npad A\nwait 0.1\nshow");
+		Assert.Contains("GamepadHints: shown", on);
+		Assert.Contains("selected: Normal", on);
 	}
 }

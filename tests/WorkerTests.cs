@@ -62,8 +62,8 @@ public class WorkerTests
 	public void TheWorkerListReusesItsButtons()
 	{
 		using Game game = new Game("world");
-		WorkerListUI list = Object.FindObjectsOfType<WorkerListUI>().Single();
 		game.Do("wait 0.1\nclick WorkersTab\nclick TypeVillager\nclick Back\nclick TypeVillager");
+		WorkerListUI list = Object.FindObjectsOfType<WorkerListUI>().Single();
 		Assert.Equal(2, list.buttonPool.Count);
 		Worker("Bram").TakeOnJob(Job.Scout);
 		Assert.False(list.buttonPool[1].gameObject.activeSelf);
