@@ -17,7 +17,7 @@ public class AI : MonoBehaviour, AIInterface
 	public Item[] items = new Item[System.Enum.GetNames(typeof(ItemSlot)).Length];
 
 	Character mCharacter;
-	List<GameObject> mAttackers = new List<GameObject>();
+	List<GameObject> mAttackers;
 	bool mFighting;
 	float mHomeX;
 
@@ -59,9 +59,10 @@ public class AI : MonoBehaviour, AIInterface
 	{
 		foreach (GameObject attacker in mAttackers)
 		{
-			if (attacker.activeSelf && attacker.GetComponent<EnemyAI>().IsAlive())
+			EnemyAI enemy = attacker.GetComponent<EnemyAI>();
+			if (attacker.activeSelf && enemy.IsAlive())
 			{
-				return attacker.GetComponent<EnemyAI>();
+				return enemy;
 			}
 		}
 		return null;
