@@ -145,7 +145,7 @@ public class BuildUI : MonoBehaviour, ITabs
         {
             foreach (BuildButton buildButton in BuildButtons)
             {
-                if (buildButton.gameObject.activeSelf && buildButton.GetComponent<Button>().enabled)
+                if (buildButton != null && buildButton.gameObject.activeSelf && buildButton.GetComponent<Button>().enabled)
                 {
                     buildButton.GetComponent<Button>().Select();
                     break;

@@ -43,7 +43,7 @@ public class CameraController : MonoBehaviour {
 
 		if (Input.GetKey(KeyCode.I)) {
 			// A smaller orthographic size shows less, which zooms in.
-			GetComponent<Camera>().orthographicSize -= Time.deltaTime * m_zoomSpeed;
+			GetComponent<Camera>().orthographicSize = Mathf.Max(GetComponent<Camera>().orthographicSize - Time.deltaTime * m_zoomSpeed, 1);
 		}else if (Input.GetKey(KeyCode.O)) {
 			GetComponent<Camera>().orthographicSize += Time.deltaTime * m_zoomSpeed;
 		}

@@ -147,13 +147,13 @@ public class DetectGamepad : MonoBehaviour
                             }
                         }
 
-                        // The first named pad ends the scan. Empty entries before it count as a
-                        // disconnect.
+                        // The first named pad ends the scan. Only a list with no named pad counts as
+                        // a disconnect.
                         break;
                     }
                     else
                     {
-                        if (isGamepadConnected)
+                        if (isGamepadConnected && i == temp.Length - 1)
                         {
                             RemoveGamePadUI();
 

@@ -109,12 +109,9 @@ public class DungeonButton : MonoBehaviour, ISelectHandler, IDeselectHandler {
         myButton.interactable = interactive;
     }
 
-    /// <summary>
-    /// Reports the interactable state; isActivated is not consulted.
-    /// </summary>
     public bool GetIsActivated()
     {
-        return myButton.interactable;
+        return isActivated;
     }
 
     public void OnClick()

@@ -71,7 +71,7 @@ public class EnemyAI : MonoBehaviour, AIInterface {
 		actions[(int)CharacterState.Celebrate] = new ActionCelebrate();
 		actions[(int)CharacterState.WorkInPasture] = new ActionWorkInPasture();
 		actions[(int)CharacterState.WorkInTannery] = new ActionWorkInTannery();
-		actions[(int)CharacterState.GotoExplore] = new ActionWorkInSmelter();
+		actions[(int)CharacterState.WorkInSmelter] = new ActionWorkInSmelter();
 		actions[(int)CharacterState.GotoExplore] = new ActionGotoExplore();
 		actions[ (int)CharacterState.CollectTreasure] = new ActionCollectTreasure();
 		actions[ (int)CharacterState.SearchPile] = new ActionSearchPile();
@@ -128,8 +128,9 @@ public class EnemyAI : MonoBehaviour, AIInterface {
 		if (mCharacter.GetHealth() <= 0){
 			ChangeState(CharacterState.Dead, null);
 		} else {
-			// A surviving hit interrupts the current action only when knockback is allowed.
-			if (CanBeKnockedBack){
+			// A surviving hit interrupts the current action only when knockback is allowed, and never
+			// an escape.
+			if (CanBeKnockedBack && currentState != CharacterState.Escape){
 				ChangeState(CharacterState.TakeDamage, null);
 			}
 		}

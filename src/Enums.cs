@@ -10,8 +10,8 @@ public enum CharacterState
 {
 	Idle, GotoPoint, Patrol, Guard, Attack, AreaAttack, TakeDamage, Dead, Escape, CollectWood, ConstructBuilding,
 	DepostResources, CraftObject, StandingHello, Sleep, Steal, Talk, WorkInFarm, WakeUp, Raid, WorkInIronMine,
-	WorkInCoalMine, Celebrate, WorkInPasture, WorkInTannery, GotoExplore, CollectTreasure, SearchPile, OpenSack,
-	Scared, Heal, Revive, ReadScript, OpenTempleGate, ProduceSunStone
+	WorkInCoalMine, Celebrate, WorkInPasture, WorkInTannery, WorkInSmelter, GotoExplore, CollectTreasure, SearchPile,
+	OpenSack, Scared, Heal, Revive, ReadScript, OpenTempleGate, ProduceSunStone
 }
 
 public enum Resource { Wood, Food, Iron, Coal, Skin, Leather, Steel, AncientText, Herbs, Gems, MeteorShards }

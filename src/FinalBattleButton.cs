@@ -89,7 +89,7 @@ public class FinalBattleButton : MonoBehaviour, ISelectHandler, IDeselectHandler
     }
 
     public bool GetIsActivated() {
-        return myButton.interactable;
+        return isActivated;
     }
 
     public void OnClick() {

@@ -9,8 +9,8 @@ public class ShowGameDays : MonoBehaviour
 	{		
 
 		string localizedDayDisplay = LocalizationController.GetInstance().GetLocalizedInterface(InterfaceElements.DAY);
-		// gameDays is shown as stored, without the +1 used in the save slot list.
-		localizedDayDisplay = localizedDayDisplay.Replace ("...", SaveLoadUtility.GetInstance ().GetCurrentSaveSlot ().gameDays.ToString ());
+		// gameDays is shown plus one, as in the save slot list.
+		localizedDayDisplay = localizedDayDisplay.Replace ("...", (SaveLoadUtility.GetInstance ().GetCurrentSaveSlot ().gameDays + 1).ToString ());
 		days.text = localizedDayDisplay; 
 	}
 }

@@ -111,7 +111,7 @@ public class TaskButton : MonoBehaviour, ISelectHandler, IDeselectHandler
 
 	public bool GetIsActivated()
 	{
-		return myButton.interactable; 
+		return isActivated; 
 	}
 
 	public void OnClick()

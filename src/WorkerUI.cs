@@ -225,6 +225,7 @@ public class WorkerUI : MonoBehaviour, ITabs
         
 
         mCurrentSelection.OnIdle();
+        mCurrentSelection.ShowSelection(false);
         ShowWorkerTypes();
     }
 

@@ -121,20 +121,23 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void VictorySoundsWhenTheLastAttackerLeavesAtDawn()
+	public void StruckWolvesStillLeaveAtDawnAndVictorySoundsWhenTheLastLeaves()
 	{
 		using Game game = new Game("world");
 		Save().gameDays = 3;
 		Random.InitState(5);
-		game.Do("phase Dusk\nwait 5.5");
+		game.Do("phase Dusk\nwait 11");
 		Assert.True(Enemies.attackingEnemies.Count > 1);
 		string dawn = game.Do("phase Dawn");
+		string escape = "";
 		for (int i = 0; i < 100 && Enemies.attackingEnemies.Count > 0; i++)
 		{
 			Assert.DoesNotContain("Victory", dawn);
 			dawn = game.Do("wait 0.1");
+			escape += dawn;
 		}
 		Assert.Contains("Victory", dawn);
+		Assert.Contains("event:/SFX/Enemy/Hit", escape);
 		Assert.Equal(0, Save().wolvesKilled);
 	}
 

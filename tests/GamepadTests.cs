@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -43,6 +44,11 @@ public class GamepadTests
 		game.Do("joystick none\nwait 1.1");
 		Assert.False(hints.activeSelf);
 		Assert.Equal(CursorLockMode.None, Cursor.lockState);
+
+		string replugged = game.Do("joystick Pad\nwait 3.1");
+		Assert.Single(Regex.Matches(replugged, "is connected"));
+		Assert.DoesNotContain("disconnected", replugged);
+		Assert.True(hints.activeSelf);
 	}
 
 	[Fact]

@@ -19,7 +19,7 @@ public class SettlementTests
 		Assert.Equal(1f, saving.color.a, 2);
 		game.Do("wait 3.1");
 		Assert.Equal(0f, saving.color.a, 2);
-		Assert.Contains("GameDaysText: Day 1", game.Do("click Pause\nshow"));
+		Assert.Contains("GameDaysText: Day 2", game.Do("click Pause\nshow"));
 	}
 
 	[Fact]
@@ -66,9 +66,9 @@ public class SettlementTests
 		Game.WriteSlot1(slot1);
 		StandIn.Load("world");
 		string screen = game.Do("wait 0.1\nclick Pause\nshow");
-		Assert.Contains("GameDaysText: Day 3", screen);
+		Assert.Contains("GameDaysText: Day 4", screen);
 		Assert.Contains("WoodQuantity: 7", screen);
-		Assert.Contains("GameDaysText: Day 4", game.Do("click Resume\nphase Dawn\nclick Pause\nshow"));
+		Assert.Contains("GameDaysText: Day 5", game.Do("click Resume\nphase Dawn\nclick Pause\nshow"));
 		Assert.Equal(4, SaveLoadUtility.GetInstance().GetSaveSlot(SaveSlots.Slot1).gameDays);
 	}
 
