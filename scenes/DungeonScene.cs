@@ -33,7 +33,7 @@ public static class DungeonScene
 			DungeonButton task = button.gameObject.AddComponent<DungeonButton>();
 			button.onClick.AddListener(task.OnClick);
 			task.myButton = button;
-			task.progressBar = Make.Add<Slider>(button.name + "Progress", button.transform, false);
+			task.progressBar = WorldScene.Bar(button.transform);
 			task.selection = Make.Object("Selection", button.transform, false);
 			hud.taskButtons[i] = task;
 		}
@@ -64,9 +64,7 @@ public static class DungeonScene
 			Room(DungeonManager.RoomType.StoneScript, null, Resource.AncientText, 1, null),
 			Room(DungeonManager.RoomType.Combat, wolf, Resource.Skin, 0, null),
 		};
-		manager.party.Add(WorldScene.Villager("Ada", Job.Scout, CharacterTrait.Brave, -2f));
-		manager.party.Add(WorldScene.Villager("Bram", Job.Healer, CharacterTrait.Lazy, -3f));
-		manager.party.Add(WorldScene.Villager("Cora", Job.Woodcutter, CharacterTrait.Strong, -4f));
+		manager.party.AddRange(WorldScene.Party());
 	}
 
 	static DungeonManager.Room Room(DungeonManager.RoomType type, GameObject enemy, Resource loot, int quantity, Item? item)

@@ -20,18 +20,13 @@ public static class FinalBattleScene
 			button.onClick.AddListener(action.OnClick);
 			action.assignedTask = (FinalBattleController.FinalBattleActions)i;
 			action.myButton = button;
-			action.progressBar = Make.Add<Slider>(button.name + "Progress", button.transform, false);
+			action.progressBar = WorldScene.Bar(button.transform);
 			action.selection = Make.Object("Selection", button.transform, false);
 			controller.buttons[i] = action;
 		}
 		controller.bossPrefab = WorldScene.Enemy("Boss", EnemyType.Chupacabra, 100, 2, 10, true, Resource.MeteorShards, Resource.Gems);
 		controller.bossPoint = Make.Object("BossPoint").transform;
 		controller.bossPoint.position = new Vector3(5f, 0f, 0f);
-		controller.fighters = new[]
-		{
-			WorldScene.Villager("Ada", Job.Scout, CharacterTrait.Brave, -2f),
-			WorldScene.Villager("Bram", Job.Healer, CharacterTrait.Lazy, -3f),
-			WorldScene.Villager("Cora", Job.Woodcutter, CharacterTrait.Strong, -4f),
-		};
+		controller.fighters = WorldScene.Party();
 	}
 }

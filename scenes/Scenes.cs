@@ -44,9 +44,9 @@ static class Make
 		return t;
 	}
 
-	public static Button Button(string name, Transform parent, UnityAction onClick, bool active = true)
+	public static Button Button(string name, Transform parent, UnityAction onClick)
 	{
-		Button button = Add<Button>(name, parent, active);
+		Button button = Add<Button>(name, parent);
 		button.onClick.AddListener(onClick);
 		return button;
 	}

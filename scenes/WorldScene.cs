@@ -33,23 +33,22 @@ public static class WorldScene
 		floatingTexts.ftPrefab = prefabText;
 		Make.Add<ResourceManager>("ResourceManager").floatingTextManager = floatingTexts;
 
-		BuildingsManager buildings = Buildings();
+		Buildings();
 		PlayerStateManager player = Make.Add<PlayerStateManager>("Player");
 		player.transform.position = new Vector3(-8f, 0f, 0f);
 		player.gameObject.AddComponent<Collider>();
 		Make.Add<GameController>("GameController").player = player;
-		Enemies(buildings.GetBuilding(Building.Bonfire));
+		Enemies();
 		Workers();
 		Screens(camera);
 	}
 
-	static BuildingsManager Buildings()
+	static void Buildings()
 	{
 		BuildingsManager manager = Make.Add<BuildingsManager>("BuildingsManager");
 		for (int i = 0; i < manager.buildings.Length; i++)
 		{
 			manager.buildings[i] = Make.Object(((Building)i).ToString(), null, i == (int)Building.Bonfire).transform;
-			manager.buildings[i].position = new Vector3(3f * i, 0f, 2f);
 		}
 		manager.BuildingsData = new[]
 		{
@@ -62,12 +61,10 @@ public static class WorldScene
 			Cost(10f, Building.CoalMine, new[] { Resource.Wood, Resource.Iron, Resource.Coal }, new[] { 60, 20, 20 }),
 		};
 		GameObject bonfire = manager.buildings[(int)Building.Bonfire].gameObject;
-		bonfire.transform.position = Vector3.zero;
 		Collider area = bonfire.AddComponent<Collider>();
 		area.isTrigger = true;
 		area.size = new Vector3(30f, 1f, 10f);
 		bonfire.AddComponent<SettlementArea>();
-		return manager;
 	}
 
 	static BuildingData Cost(float buildTime, Building? required, Resource[] resources, int[] quantities)
@@ -88,7 +85,7 @@ public static class WorldScene
 		return data;
 	}
 
-	static void Enemies(Transform bonfire)
+	static void Enemies()
 	{
 		EnemyManager enemies = Make.Add<EnemyManager>("EnemyManager");
 		enemies.startSpawning = DayPhase.Dusk;
@@ -151,30 +148,44 @@ public static class WorldScene
 		return villager;
 	}
 
+	/// <summary>
+	/// The scout, the healer and the woodcutter who leave the settlement for the dungeon and the
+	/// final battle.
+	/// </summary>
+	public static AI[] Party()
+	{
+		return new[]
+		{
+			Villager("Ada", Job.Scout, CharacterTrait.Brave, -2f),
+			Villager("Bram", Job.Healer, CharacterTrait.Lazy, -3f),
+			Villager("Cora", Job.Woodcutter, CharacterTrait.Strong, -4f),
+		};
+	}
+
 	static void Workers()
 	{
 		ItemsManager items = Make.Add<ItemsManager>("ItemsManager");
 		items.ItemsData = new[]
 		{
-			new Items { myType = ItemType.Tool, slotTaken = ItemSlot.RightHand },
-			new Items { myType = ItemType.Tool, slotTaken = ItemSlot.RightHand },
-			new Items { myType = ItemType.Weapon, slotTaken = ItemSlot.RightHand },
-			new Items { myType = ItemType.Shield, slotTaken = ItemSlot.LeftHand },
-			new Items { myType = ItemType.Armor, slotTaken = ItemSlot.Armor },
+			new Items { slotTaken = ItemSlot.RightHand },
+			new Items { slotTaken = ItemSlot.RightHand },
+			new Items { slotTaken = ItemSlot.RightHand },
+			new Items { slotTaken = ItemSlot.LeftHand },
+			new Items { slotTaken = ItemSlot.Armor },
 		};
 		JobManager jobs = Make.Add<JobManager>("JobManager");
 		jobs.JobsData = new[]
 		{
-			new JobData { upgradeFrom = Job.Villager, defaultAction = CharacterState.Idle },
-			new JobData { requiresItem = JobRequirement.Item, requiredItem = Item.Axe, defaultAction = CharacterState.CollectWood },
-			new JobData { requiredBuilding = Building.Farm, defaultAction = CharacterState.WorkInFarm },
-			new JobData { requiredBuilding = Building.Pasture, defaultAction = CharacterState.WorkInPasture },
-			new JobData { requiredBuilding = Building.IronMine, requiresItem = JobRequirement.Item, requiredItem = Item.Pickaxe, defaultAction = CharacterState.WorkInIronMine },
-			new JobData { requiredBuilding = Building.CoalMine, requiresItem = JobRequirement.Item, requiredItem = Item.Pickaxe, defaultAction = CharacterState.WorkInCoalMine },
-			new JobData { requiredBuilding = Building.Tannery, defaultAction = CharacterState.WorkInTannery },
-			new JobData { requiredBuilding = Building.Smelter, defaultAction = CharacterState.CraftObject },
-			new JobData { requiresItem = JobRequirement.Item, requiredItem = Item.Spear, defaultAction = CharacterState.GotoExplore },
-			new JobData { requiresItem = JobRequirement.Resource, requiredResource = Resource.Herbs, defaultAction = CharacterState.Heal },
+			new JobData(),
+			new JobData { requiresItem = JobRequirement.Item, requiredItem = Item.Axe },
+			new JobData { requiredBuilding = Building.Farm },
+			new JobData { requiredBuilding = Building.Pasture },
+			new JobData { requiredBuilding = Building.IronMine, requiresItem = JobRequirement.Item, requiredItem = Item.Pickaxe },
+			new JobData { requiredBuilding = Building.CoalMine, requiresItem = JobRequirement.Item, requiredItem = Item.Pickaxe },
+			new JobData { requiredBuilding = Building.Tannery },
+			new JobData { requiredBuilding = Building.Smelter },
+			new JobData { requiresItem = JobRequirement.Item, requiredItem = Item.Spear },
+			new JobData { requiresItem = JobRequirement.Resource, requiredResource = Resource.Herbs },
 		};
 		WorkerManager workers = Make.Add<WorkerManager>("WorkerManager");
 		workers.workers.Add(Villager("Ada", Job.Villager, CharacterTrait.Brave, -10f));
@@ -277,7 +288,7 @@ public static class WorldScene
 		hudUI.tabs[(int)BottomUIState.Workers] = WorkersTab(hud);
 	}
 
-	static Slider Bar(Transform parent)
+	public static Slider Bar(Transform parent)
 	{
 		return Make.Add<Slider>(parent.name + "Progress", parent, false);
 	}

@@ -141,7 +141,6 @@ public class AI : MonoBehaviour, AIInterface
 
 	public void OnSpawn(ICharacterManager manager, Hunger status, bool isInDungeon, float leftMaxX, float rightMaxX)
 	{
-		mCharacter.ResetHealth();
 	}
 
 	public bool IsAlive()

@@ -220,6 +220,5 @@ public class DungeonManager : MonoBehaviour, ICharacterManager
 
 	public void TaskStarted(CharacterState action, float time, AI ai)
 	{
-		DungeonHud.GetInstance().OnTaskStarted(action, time);
 	}
 }

@@ -13,8 +13,6 @@ public class HudUI : MonoBehaviour
 	public CustomToggle toggle;
 	public GameObject[] tabs = new GameObject[System.Enum.GetNames(typeof(BottomUIState)).Length];
 
-	BottomUIState mOpenTab;
-
 	void Awake()
 	{
 		mInstance = this;
@@ -32,7 +30,6 @@ public class HudUI : MonoBehaviour
 
 	public void OnTabChanged(int index)
 	{
-		mOpenTab = (BottomUIState)index;
 		for (int i = 0; i < tabs.Length; i++)
 		{
 			if (i == index)
@@ -52,7 +49,7 @@ public class HudUI : MonoBehaviour
 	/// </summary>
 	public void ShowTabsNotification(BottomUIState state)
 	{
-		if (state != mOpenTab)
+		if ((int)state != toggle.currentSelection)
 		{
 			toggle.ShowNotification((int)state);
 		}
@@ -60,7 +57,7 @@ public class HudUI : MonoBehaviour
 
 	public void OnResume()
 	{
-		tabs[(int)mOpenTab].GetComponent<ITabs>().SelectFirstButton();
+		tabs[toggle.currentSelection].GetComponent<ITabs>().SelectFirstButton();
 	}
 
 	/// <summary>

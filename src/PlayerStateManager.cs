@@ -16,7 +16,6 @@ public class PlayerStateManager : MonoBehaviour, AIInterface
 
 	public void OnSpawn(ICharacterManager manager, Hunger status, bool isInDungeon, float leftMaxX, float rightMaxX)
 	{
-		health = maxHealth;
 	}
 
 	public bool IsAlive()

@@ -12,8 +12,6 @@ public class SoundController : MonoBehaviour
 	void Awake()
 	{
 		mInstance = this;
-		RuntimeManager.GetBus("bus:/SFX").setMute(!isSoundOn());
-		RuntimeManager.GetBus("bus:/Music").setMute(!isMusicOn());
 	}
 
 	public static SoundController GetInstance()

@@ -16,7 +16,6 @@ public class TasksUI : MonoBehaviour, ITabs
 	public GameObject contentParent;
 
 	ScrollRect scrollRect;
-	bool[] mRunning = new bool[System.Enum.GetNames(typeof(Tasks)).Length];
 
 	void Awake()
 	{
@@ -41,7 +40,7 @@ public class TasksUI : MonoBehaviour, ITabs
 	{
 		for (int i = 0; i < taskButtons.Length; i++)
 		{
-			if (!mRunning[i])
+			if (!taskButtons[i].GetIsActivated())
 			{
 				taskButtons[i].ShowEnabled((Tasks)i != Tasks.SkinBeast || EnemyManager.GetInstance().CanSkinBeast());
 			}
@@ -50,7 +49,6 @@ public class TasksUI : MonoBehaviour, ITabs
 
 	public void OnTaskButtonClicked(Tasks task)
 	{
-		mRunning[(int)task] = true;
 		float duration = GameController.GetInstance().DoTask(task);
 		taskButtons[(int)task].Activate(duration);
 		StartCoroutine(finish(task, duration));
@@ -59,7 +57,6 @@ public class TasksUI : MonoBehaviour, ITabs
 	IEnumerator finish(Tasks task, float duration)
 	{
 		yield return new WaitForSeconds(duration);
-		mRunning[(int)task] = false;
 		taskButtons[(int)task].Deactivate(true);
 	}
 

@@ -14,16 +14,12 @@ namespace Steamworks
 {
     public struct AppId_t
     {
-        public uint m_AppId;
     }
 
     public struct CGameID
     {
-        public ulong m_GameID;
-
         public CGameID(AppId_t appId)
         {
-            m_GameID = appId.m_AppId;
         }
     }
 

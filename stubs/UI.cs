@@ -191,23 +191,14 @@ namespace UnityEngine.UI
         public UnityEvent onClick = new UnityEvent();
     }
 
-    /// <summary>Setting isOn to a new value raises onValueChanged.</summary>
     public class Toggle : Selectable
     {
         [SerializeField] bool m_IsOn;
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
         public bool isOn
         {
             get => m_IsOn;
-            set
-            {
-                if (m_IsOn != value)
-                {
-                    m_IsOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set => m_IsOn = value;
         }
     }
 

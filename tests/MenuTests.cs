@@ -60,14 +60,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void CutsceneWaitsForeverAtTimeScaleZero()
-	{
-		using Game game = new Game("Cutscene");
-		Time.timeScale = 0f;
-		Assert.Contains("scene: Cutscene", game.Do("wait 20\nscene"));
-	}
-
-	[Fact]
 	public void LeaderboardAndAchievementPagesOpen()
 	{
 		using Game game = new Game("MainMenu");

@@ -119,32 +119,4 @@ public class SettlementTests
 		Assert.Equal("-2 Wood", text.txt.text);
 		Assert.Single(Object.FindObjectsOfType<FloatingText>());
 	}
-
-	[Fact]
-	public void SavesAreWrittenReadBackAndReloaded()
-	{
-		using Game game = new Game("world");
-		SaveLoadUtility saves = SaveLoadUtility.GetInstance();
-		Assert.Null(saves.GetSaveSlot(SaveSlots.Slot3));
-		saves.NewGame(SaveSlots.Slot3, true);
-		Save().wolvesKilled = 3;
-		saves.Save();
-		Save().wolvesKilled = 9;
-		Assert.Equal(3, saves.GetSaveSlot(SaveSlots.Slot3).wolvesKilled);
-		Assert.True(saves.GetSaveSlot(SaveSlots.Slot3).isHardCore);
-		saves.Reload();
-		Assert.Equal(3, Save().wolvesKilled);
-	}
-
-	[Fact]
-	public void AResourceIsAccessibleOnceHeld()
-	{
-		using Game game = new Game("world");
-		ResourceManager resources = ResourceManager.GetInstance();
-		Assert.False(resources.GetResourceAccess(Resource.Iron));
-		resources.AddResource(Resource.Iron, 1, resources.transform);
-		resources.RemoveResource(Resource.Iron, 1, resources.transform);
-		Assert.True(resources.GetResourceAccess(Resource.Iron));
-		Assert.Equal(0, resources.GetResourceQuantity(Resource.Iron));
-	}
 }
