@@ -23,8 +23,7 @@ public class DungeonHud : MonoBehaviour
     // singleton
     private static DungeonHud mInstance = null;
     /// <summary>
-    /// Order matters: each value's position is its slot in taskButtons, and the Show*UI methods use
-    /// those slots as hard-coded indices (Heal is 7, Examine is 8).
+    /// Order matters: each value's position is its slot in taskButtons.
     /// </summary>
     public enum DungeonTasks
     {
@@ -139,7 +138,7 @@ public class DungeonHud : MonoBehaviour
                 break;
             case DungeonTasks.Heal:
                 // Greys out Heal before DoHeal runs, so it cannot be pressed a second time.
-                taskButtons[7].ShowEnabled(false);
+                taskButtons[(int)DungeonTasks.Heal].ShowEnabled(false);
                 DungeonManager.GetInstance().DoHeal();
                 break;
             case DungeonTasks.MoveToNextArea:
@@ -176,115 +175,114 @@ public class DungeonHud : MonoBehaviour
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        taskButtons[0].gameObject.SetActive(true);
-        taskButtons[0].ShowEnabled(true);
+        taskButtons[(int)DungeonTasks.Attack].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.Attack].ShowEnabled(true);
         // Navigation is a struct, so the copy must be assigned back or the change has no effect.
-        Navigation newNavigation = taskButtons[0].myButton.navigation;
+        Navigation newNavigation = taskButtons[(int)DungeonTasks.Attack].myButton.navigation;
         // With one button there is nothing to move to, and None keeps directional input from
         // taking the selection off it.
         newNavigation.mode = Navigation.Mode.None;
-        taskButtons[0].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.Attack].myButton.navigation = newNavigation;
         // Gives the button keyboard/joystick focus.
-        taskButtons[0].myButton.Select();
+        taskButtons[(int)DungeonTasks.Attack].myButton.Select();
     }
     public void ShowTreasureUI()
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        taskButtons[4].gameObject.SetActive(true);
-        taskButtons[4].ShowEnabled(true);
-        Navigation newNavigation = taskButtons[4].myButton.navigation;
+        taskButtons[(int)DungeonTasks.OpenTreasure].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.OpenTreasure].ShowEnabled(true);
+        Navigation newNavigation = taskButtons[(int)DungeonTasks.OpenTreasure].myButton.navigation;
         newNavigation.mode = Navigation.Mode.None;
-        taskButtons[4].myButton.navigation = newNavigation;
-        taskButtons[4].myButton.Select();
+        taskButtons[(int)DungeonTasks.OpenTreasure].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.OpenTreasure].myButton.Select();
     }
     public void ShowStoneScriptUI()
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        taskButtons[8].gameObject.SetActive(true);
-        taskButtons[8].ShowEnabled(true);
-        Navigation newNavigation = taskButtons[8].myButton.navigation;
+        taskButtons[(int)DungeonTasks.Examine].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.Examine].ShowEnabled(true);
+        Navigation newNavigation = taskButtons[(int)DungeonTasks.Examine].myButton.navigation;
         newNavigation.mode = Navigation.Mode.None;
-        taskButtons[8].myButton.navigation = newNavigation;
-        taskButtons[8].myButton.Select();
+        taskButtons[(int)DungeonTasks.Examine].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.Examine].myButton.Select();
     }
     public void ShowPileUI()
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        taskButtons[5].gameObject.SetActive(true);
-        taskButtons[5].ShowEnabled(true);
-        Navigation newNavigation = taskButtons[5].myButton.navigation;
+        taskButtons[(int)DungeonTasks.SearchPile].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.SearchPile].ShowEnabled(true);
+        Navigation newNavigation = taskButtons[(int)DungeonTasks.SearchPile].myButton.navigation;
         newNavigation.mode = Navigation.Mode.Explicit; // player can still use directional buttons on keyboard / joystick
-        // Search (5) and Ignore (6) are linked left to right; other directions keep their earlier
-        // values.
-        newNavigation.selectOnRight = taskButtons[6].myButton;
-        taskButtons[5].myButton.navigation = newNavigation;
-        taskButtons[6].gameObject.SetActive(true);
-        taskButtons[6].ShowEnabled(true);
-        newNavigation = taskButtons[6].myButton.navigation;
+        // Search and Ignore are linked left to right; other directions keep their earlier values.
+        newNavigation.selectOnRight = taskButtons[(int)DungeonTasks.IgnorePile].myButton;
+        taskButtons[(int)DungeonTasks.SearchPile].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.IgnorePile].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.IgnorePile].ShowEnabled(true);
+        newNavigation = taskButtons[(int)DungeonTasks.IgnorePile].myButton.navigation;
         newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-        newNavigation.selectOnLeft = taskButtons[5].myButton;
-        taskButtons[6].myButton.navigation = newNavigation;
-        taskButtons[5].myButton.Select();
+        newNavigation.selectOnLeft = taskButtons[(int)DungeonTasks.SearchPile].myButton;
+        taskButtons[(int)DungeonTasks.IgnorePile].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.SearchPile].myButton.Select();
     }
     public void ShowRoomClearUI()
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        // Left-to-right order is Retreat (3), Heal (7), Next room (1) with a healer, or Retreat,
-        // Next room without one.
+        // Left-to-right order is Retreat, Heal, Next room with a healer, or Retreat, Next room
+        // without one.
         if (DungeonManager.GetInstance().IsHealerPresent())
         {
-            taskButtons[3].gameObject.SetActive(true);
-            Navigation newNavigation = taskButtons[3].myButton.navigation;
+            taskButtons[(int)DungeonTasks.Retreat].gameObject.SetActive(true);
+            Navigation newNavigation = taskButtons[(int)DungeonTasks.Retreat].myButton.navigation;
             newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-            newNavigation.selectOnRight = taskButtons[7].myButton;
-            taskButtons[3].myButton.navigation = newNavigation;
-            taskButtons[3].ShowEnabled(true);
-            taskButtons[7].gameObject.SetActive(true);
-            newNavigation = taskButtons[7].myButton.navigation;
+            newNavigation.selectOnRight = taskButtons[(int)DungeonTasks.Heal].myButton;
+            taskButtons[(int)DungeonTasks.Retreat].myButton.navigation = newNavigation;
+            taskButtons[(int)DungeonTasks.Retreat].ShowEnabled(true);
+            taskButtons[(int)DungeonTasks.Heal].gameObject.SetActive(true);
+            newNavigation = taskButtons[(int)DungeonTasks.Heal].myButton.navigation;
             newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-            newNavigation.selectOnLeft = taskButtons[3].myButton;
-            newNavigation.selectOnRight = taskButtons[1].myButton;
-            taskButtons[7].myButton.navigation = newNavigation;
-            taskButtons[7].ShowEnabled(true);
-            taskButtons[1].gameObject.SetActive(true);
-            newNavigation = taskButtons[1].myButton.navigation;
+            newNavigation.selectOnLeft = taskButtons[(int)DungeonTasks.Retreat].myButton;
+            newNavigation.selectOnRight = taskButtons[(int)DungeonTasks.MoveToNextArea].myButton;
+            taskButtons[(int)DungeonTasks.Heal].myButton.navigation = newNavigation;
+            taskButtons[(int)DungeonTasks.Heal].ShowEnabled(true);
+            taskButtons[(int)DungeonTasks.MoveToNextArea].gameObject.SetActive(true);
+            newNavigation = taskButtons[(int)DungeonTasks.MoveToNextArea].myButton.navigation;
             newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-            newNavigation.selectOnLeft = taskButtons[7].myButton;
-            taskButtons[1].myButton.navigation = newNavigation;
-            taskButtons[1].ShowEnabled(true);
+            newNavigation.selectOnLeft = taskButtons[(int)DungeonTasks.Heal].myButton;
+            taskButtons[(int)DungeonTasks.MoveToNextArea].myButton.navigation = newNavigation;
+            taskButtons[(int)DungeonTasks.MoveToNextArea].ShowEnabled(true);
         }
         else
         {
-            taskButtons[3].gameObject.SetActive(true);
-            Navigation newNavigation = taskButtons[3].myButton.navigation;
+            taskButtons[(int)DungeonTasks.Retreat].gameObject.SetActive(true);
+            Navigation newNavigation = taskButtons[(int)DungeonTasks.Retreat].myButton.navigation;
             newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-            newNavigation.selectOnRight = taskButtons[1].myButton;
-            taskButtons[3].myButton.navigation = newNavigation;
-            taskButtons[3].ShowEnabled(true);
-            taskButtons[1].gameObject.SetActive(true);
-            newNavigation = taskButtons[1].myButton.navigation;
+            newNavigation.selectOnRight = taskButtons[(int)DungeonTasks.MoveToNextArea].myButton;
+            taskButtons[(int)DungeonTasks.Retreat].myButton.navigation = newNavigation;
+            taskButtons[(int)DungeonTasks.Retreat].ShowEnabled(true);
+            taskButtons[(int)DungeonTasks.MoveToNextArea].gameObject.SetActive(true);
+            newNavigation = taskButtons[(int)DungeonTasks.MoveToNextArea].myButton.navigation;
             newNavigation.mode = Navigation.Mode.Explicit;// player can still use directional buttons on keyboard / joystick
-            newNavigation.selectOnLeft = taskButtons[3].myButton;
-            taskButtons[1].myButton.navigation = newNavigation;
-            taskButtons[1].ShowEnabled(true);
+            newNavigation.selectOnLeft = taskButtons[(int)DungeonTasks.Retreat].myButton;
+            taskButtons[(int)DungeonTasks.MoveToNextArea].myButton.navigation = newNavigation;
+            taskButtons[(int)DungeonTasks.MoveToNextArea].ShowEnabled(true);
         }
         // Next room gets focus in both layouts.
-        taskButtons[1].myButton.Select();
+        taskButtons[(int)DungeonTasks.MoveToNextArea].myButton.Select();
     }
     public void ShowDungeonClearUI()
     {
         for (int i = 0; i < taskButtons.Length; i++)
             taskButtons[i].gameObject.SetActive(false);
-        taskButtons[2].gameObject.SetActive(true);
-        taskButtons[2].ShowEnabled(true);
-        Navigation newNavigation = taskButtons[2].myButton.navigation;
+        taskButtons[(int)DungeonTasks.Finish].gameObject.SetActive(true);
+        taskButtons[(int)DungeonTasks.Finish].ShowEnabled(true);
+        Navigation newNavigation = taskButtons[(int)DungeonTasks.Finish].myButton.navigation;
         newNavigation.mode = Navigation.Mode.None;
-        taskButtons[2].myButton.navigation = newNavigation;
-        taskButtons[2].myButton.Select();
+        taskButtons[(int)DungeonTasks.Finish].myButton.navigation = newNavigation;
+        taskButtons[(int)DungeonTasks.Finish].myButton.Select();
     }
 
     public void OnTaskStarted(CharacterState state, float time)

@@ -202,8 +202,8 @@ public class WorkerTypesUI : MonoBehaviour
             {
                 int num = WorkerManager.GetInstance().GetNumberOfWorkersOfJobType((Job)i);
 
-                // For job index 8, scouts on the hunt list are added to the count.
-                if (i == 8) num += WorkerManager.GetInstance().GetScoutsOnHuntList().Count;
+                // For Scout, the scouts on the hunt list are added to the count.
+                if ((Job)i == Job.Scout) num += WorkerManager.GetInstance().GetScoutsOnHuntList().Count;
 
                 // Jobs with no workers are hidden, which also removes them from navigation.
                 JobButtons[i].gameObject.SetActive(num > 0);
