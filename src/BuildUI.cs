@@ -158,7 +158,7 @@ public class BuildUI : MonoBehaviour, ITabs
     {
         // Maps the selection to horizontal scroll. For example, 5 children with index 2 gives 0.5,
         // and a single child gives 0.
-        float p = numberOfChilder > 1 ? (float)selectionIndex / (float)(numberOfChilder - 1) : 0f;
+        float p = numberOfChilder > 1 ? (float)selectionIndex / (numberOfChilder - 1) : 0f;
         Debug.Log("numberOfChilder = " + numberOfChilder + " , selectionIndex = " + selectionIndex + " , p = " + p);
         scrollRect.horizontalNormalizedPosition = p;
     }

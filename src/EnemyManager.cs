@@ -115,7 +115,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 		// Each spawn waits 1 to 1.5 seconds. StopSpawning stops this coroutine and cuts the wave
 		// short.
 		for (int i = 0; i < numberOfMonstersToSpawn; i ++) {
-			float randomValue = UnityEngine.Random.Range( minSpawnDelay, maxSpawnDelay);
+			float randomValue = Random.Range( minSpawnDelay, maxSpawnDelay);
 			Debug.Log (  "attempting to spawn monster in "+randomValue + " seconds");
 			yield return new WaitForSeconds( randomValue);
 			spawn ();
@@ -137,7 +137,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 				ai = go.GetComponent<AIInterface>();
 				liveActorsList.Add(go);
 			} else {
-				GameObject go = (GameObject)Instantiate( wolf, spawnPoint.position,Quaternion.identity);
+				GameObject go = Instantiate( wolf, spawnPoint.position,Quaternion.identity);
 				ai = go.GetComponent<AIInterface>();
 				liveActorsList.Add(go);
 			}
@@ -149,13 +149,13 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 				ai = go.GetComponent<AIInterface>();
 				liveActorsList.Add(go);
 			} else {
-				GameObject go = (GameObject)Instantiate( chupacabra, spawnPoint.position,Quaternion.identity);
+				GameObject go = Instantiate( chupacabra, spawnPoint.position,Quaternion.identity);
 				ai = go.GetComponent<AIInterface>();
 				liveActorsList.Add(go);
 			}
 			break;
 		case EnemyType.Spider:
-			GameObject g = (GameObject)Instantiate( spider, spawnPoint.position,Quaternion.identity);
+			GameObject g = Instantiate( spider, spawnPoint.position,Quaternion.identity);
 			ai = g.GetComponent<AIInterface>();
 			liveActorsList.Add(g);
 			break;
@@ -222,7 +222,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 			bone.transform.position = dead.transform.position;
 			bone.SetActive(true);
 		} else {
-			bone = (GameObject)Instantiate(bonesPrefab, dead.transform.position, Quaternion.identity);
+			bone = Instantiate(bonesPrefab, dead.transform.position, Quaternion.identity);
 		}
 		bonesList.Add(bone);
 

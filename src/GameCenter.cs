@@ -121,11 +121,11 @@ public class GameCenter : MonoBehaviour
     {
         if (result == true)
         {
-            UnityEngine.Debug.Log("leaderboard submission successful");
+            Debug.Log("leaderboard submission successful");
         }
         else
         {
-            UnityEngine.Debug.Log("leaderboard submission failed");
+            Debug.Log("leaderboard submission failed");
         }
     }
 

@@ -128,16 +128,16 @@ public class TaskButton : MonoBehaviour, ISelectHandler, IDeselectHandler
 		{
 			selection.SetActive (true);
 			//gets the button's sibling index
-			int childCount = base.transform.parent.childCount;
-			int myIndex = base.transform.GetSiblingIndex ();
+			int childCount = transform.parent.childCount;
+			int myIndex = transform.GetSiblingIndex ();
 			int totalActiveChildren = 0;
 			int myIndexInActiveChildren = 0;
 			for (int i = 0; i < childCount; i++) 
 			{
-				if (base.transform.parent.GetChild (i).gameObject.activeSelf) 
+				if (transform.parent.GetChild (i).gameObject.activeSelf) 
 				{
 					totalActiveChildren++;
-					if (base.transform.parent.GetChild (i).GetSiblingIndex () == myIndex) 
+					if (transform.parent.GetChild (i).GetSiblingIndex () == myIndex) 
 					{
 						myIndexInActiveChildren = totalActiveChildren - 1; 
 					}

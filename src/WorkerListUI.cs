@@ -90,7 +90,7 @@ public class WorkerListUI : MonoBehaviour
 
             for (int i = 0; i < toCreate; i++)
             {
-                WorkerButton btn = Instantiate<WorkerButton>(buttonPrototype, buttonParent);
+                WorkerButton btn = Instantiate(buttonPrototype, buttonParent);
                 buttonPool.Add(btn);
             }
         }

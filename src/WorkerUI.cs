@@ -9,7 +9,7 @@ public class WorkerUI : MonoBehaviour, ITabs
 {
     static WorkerUI mInstance = null;
 
-    public WorkerUI.workerUIStates currentState;
+    public workerUIStates currentState;
     Job mCurrentJob;
     AI mCurrentSelection;
     ItemSlot currentSlot;
