@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class DetectGamepad : MonoBehaviour
 {
-    static DetectGamepad mInstace;
+    static DetectGamepad mInstance;
 
     [SerializeField]
     bool isGamepadConnected;
@@ -18,12 +18,12 @@ public class DetectGamepad : MonoBehaviour
 
     void Awake()
     {
-        mInstace = this;
+        mInstance = this;
     }
 
     public static DetectGamepad GetInstance()
     {
-        return mInstace;
+        return mInstance;
     }
 
     public bool GamepadConnected()
@@ -110,19 +110,19 @@ public class DetectGamepad : MonoBehaviour
             yield return new WaitForSeconds(1f);
             // Unity keeps empty names for unplugged pads. An empty array leaves the state
             // unchanged.
-            string[] temp = Input.GetJoystickNames();
+            string[] joystickNames = Input.GetJoystickNames();
 
-            if (temp.Length > 0)
+            if (joystickNames.Length > 0)
             {
-                for (int i = 0; i < temp.Length; ++i)
+                for (int i = 0; i < joystickNames.Length; ++i)
                 {
-                    if (!string.IsNullOrEmpty(temp[i]))
+                    if (!string.IsNullOrEmpty(joystickNames[i]))
                     {
                         // Acts only on the change to connected, so UI setup runs once per
                         // connection.
                         if (!isGamepadConnected)
                         {
-                            Debug.Log("Controller " + i + " is connected using: " + temp[i]);
+                            Debug.Log("Controller " + i + " is connected using: " + joystickNames[i]);
 
                             isGamepadConnected = true;
 
@@ -153,7 +153,7 @@ public class DetectGamepad : MonoBehaviour
                     }
                     else
                     {
-                        if (isGamepadConnected && i == temp.Length - 1)
+                        if (isGamepadConnected && i == joystickNames.Length - 1)
                         {
                             RemoveGamePadUI();
 

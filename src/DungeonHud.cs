@@ -413,11 +413,11 @@ public class DungeonHud : MonoBehaviour
 
     IEnumerator animateLootDisplay()
     {
-        Dictionary<Resource, int> rqDictonary = DungeonInventory.GetInstance().GetResources();
-        Dictionary<Item, int> iqDictonary = DungeonInventory.GetInstance().GetItems();
+        Dictionary<Resource, int> rqDictionary = DungeonInventory.GetInstance().GetResources();
+        Dictionary<Item, int> iqDictionary = DungeonInventory.GetInstance().GetItems();
 
         List<ResourceQuantity> list = new List<ResourceQuantity>();
-        int totalLength = rqDictonary.Count + iqDictonary.Count;
+        int totalLength = rqDictionary.Count + iqDictionary.Count;
         // The prototype serves as the first row. Example: 2 resources plus 1 item make 3 rows, the
         // prototype and 2 clones.
         list.Add(rqPrototype);
@@ -436,14 +436,14 @@ public class DungeonHud : MonoBehaviour
 
         int counter = 0;
         // Resources fill the first rows and items the rest, with counter as the shared row index.
-        foreach (var kvp in rqDictonary)
+        foreach (var kvp in rqDictionary)
         {
             list[counter].Show(LocalizationController.GetInstance().GetLocalizedResourceName(kvp.Key), kvp.Value.ToString());
             yield return new WaitForSecondsRealtime(0.5f);
             counter++;
         }
 
-        foreach (var kvp in iqDictonary)
+        foreach (var kvp in iqDictionary)
         {
             list[counter].Show(LocalizationController.GetInstance().GetLocalizedItemName(kvp.Key), kvp.Value.ToString());
             yield return new WaitForSecondsRealtime(0.5f);

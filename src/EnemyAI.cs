@@ -298,7 +298,7 @@ public class EnemyAI : MonoBehaviour, AIInterface {
 	/// <summary>
 	/// Commands are dropped once the enemy is dead.
 	/// </summary>
-	public void RecieveCommand(CharacterState action, GameObject go){
+	public void ReceiveCommand(CharacterState action, GameObject go){
 		if (!IsAlive()) {
 			return;
 		}

@@ -53,7 +53,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 	
 	void Awake () {
 		// Singleton. GetInstance returns null until a manager has woken.
-		mInstace = this;
+		mInstance = this;
 		attackingEnemies = new List<GameObject>();
 		liveActorsList = new List<GameObject> ();
 		deadActorsList = new List<GameObject> ();
@@ -64,7 +64,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 	}
 
 	public static EnemyManager GetInstance(){
-		return mInstace;
+		return mInstance;
 	}
 
 	void Start () {
@@ -92,8 +92,8 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 			numberOfMonstersToSpawn = 1;
 		} else {
 			int maxMonsters = days > 15 ? 15 : days;
-			int minMoinsters = 1;
-			numberOfMonstersToSpawn = Random.Range (minMoinsters, maxMonsters + 1);
+			int minMonsters = 1;
+			numberOfMonstersToSpawn = Random.Range (minMonsters, maxMonsters + 1);
 			if (numberOfMonstersToSpawn > 5) {
 				spawnTonight = EnemyType.Chupacabra;
 				numberOfMonstersToSpawn /= 5;
@@ -252,7 +252,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 	/// <summary>
 	/// Takes the oldest corpse first. Returns null when there is none.
 	/// </summary>
-	public GameObject RemoveAndGetRandomBeastToSkin() {
+	public GameObject RemoveAndGetOldestBeastToSkin() {
 		if ( deadActorsList.Count > 0 ) {
 			GameObject toSkin = deadActorsList[ 0];
 			deadActorsList.RemoveAt( 0);
@@ -313,7 +313,7 @@ public class EnemyManager : MonoBehaviour, ICharacterManager {
 		return spawnPoint.position.x;
 	}
 	
-	private static EnemyManager mInstace;
+	private static EnemyManager mInstance;
 	public Transform spawnPoint;
 	public GameObject wolf;
 	public GameObject chupacabra;

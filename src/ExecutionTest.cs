@@ -7,8 +7,8 @@ public static class Execution {
 	/// </summary>
 	public static ExecutionTest Test1 (this ExecutionTest exec, float duration){
 		Debug.Log ("called test1");
-		IEnumerator waitForSeconds = test1 (duration);
-		while (waitForSeconds.MoveNext()) { }
+		IEnumerator routine = test1 (duration);
+		while (routine.MoveNext()) { }
 		return exec;
 	}
 
@@ -20,8 +20,8 @@ public static class Execution {
 	
 	public static ExecutionTest Test2 (this ExecutionTest exec, float duration){
 		Debug.Log ("called test2");
-		IEnumerator waitForSeconds = test2 (duration);
-		while (waitForSeconds.MoveNext()) { }
+		IEnumerator routine = test2 (duration);
+		while (routine.MoveNext()) { }
 		return exec;
 		
 	}

@@ -69,7 +69,7 @@ public class GameController : MonoBehaviour
 			StartCoroutine(finish(collectWoodTime, () => ResourceManager.GetInstance().AddResource(Resource.Wood, woodPerCollection, player.transform)));
 			return collectWoodTime;
 		}
-		GameObject beast = EnemyManager.GetInstance().RemoveAndGetRandomBeastToSkin();
+		GameObject beast = EnemyManager.GetInstance().RemoveAndGetOldestBeastToSkin();
 		StartCoroutine(finish(skinBeastTime, () =>
 		{
 			ResourceManager.GetInstance().AddResource(beast.GetComponent<EnemyAI>().GetLoot(), 1, player.transform);

@@ -46,11 +46,11 @@ public class WorkerListUI : MonoBehaviour
         UpdateUIList();
         // The first button is selected 0.1 s after enabling, once the buttons populated here are
         // active.
-        StartCoroutine(dealy());
+        StartCoroutine(delay());
     }
 
     //leave it this way for playtest
-    IEnumerator dealy()
+    IEnumerator delay()
     {
         yield return new WaitForSeconds(.1f);
         SelectFirstButton();

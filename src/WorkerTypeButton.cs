@@ -49,7 +49,7 @@ public class WorkerTypeButton : MonoBehaviour, ISelectHandler, IDeselectHandler
             int numberOfSiblings = transform.parent.childCount;
 
             int siblingIndex = transform.GetSiblingIndex();
-            int numberOfShowingChilder = 0;
+            int numberOfShowingChildren = 0;
             int selectionIndex = 0;
 
             // Counts active siblings and finds this button's place among them. With active,
@@ -59,11 +59,11 @@ public class WorkerTypeButton : MonoBehaviour, ISelectHandler, IDeselectHandler
                 if (transform.parent.GetChild(i).gameObject.activeSelf)
                 {
 
-                    numberOfShowingChilder++;
+                    numberOfShowingChildren++;
 
                     if (transform.parent.GetChild(i).GetSiblingIndex() == siblingIndex)
                     {
-                        selectionIndex = numberOfShowingChilder - 1;
+                        selectionIndex = numberOfShowingChildren - 1;
                     }
                     
                 }
@@ -72,7 +72,7 @@ public class WorkerTypeButton : MonoBehaviour, ISelectHandler, IDeselectHandler
 
             }
 
-            WorkerTypesUI.GetInstance().ChangeSelection(numberOfShowingChilder, selectionIndex);
+            WorkerTypesUI.GetInstance().ChangeSelection(numberOfShowingChildren, selectionIndex);
         }
     }
 

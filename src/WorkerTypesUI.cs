@@ -43,10 +43,10 @@ public class WorkerTypesUI : MonoBehaviour
     {
         UpdateJobButtons();
         WorkerManager.OnWorkerListUpdate += UpdateJobButtons;
-        StartCoroutine(dealy());
+        StartCoroutine(delay());
     }
 
-    IEnumerator dealy()
+    IEnumerator delay()
     {
 
         yield return new WaitForSeconds(.1f);
