@@ -126,12 +126,12 @@ public class DungeonHud : MonoBehaviour
         pointsList[index].SetHighlight(true);
     }
 
-    public void OnTaskButtonClicked(DungeonTasks actions)
+    public void OnTaskButtonClicked(DungeonTasks task)
     {
-        Debug.Log("task recieved " + actions);
+        Debug.Log("task recieved " + task);
         buttonClick.PlaySound();
 
-        switch (actions)
+        switch (task)
         {
             case DungeonTasks.Attack:
                 DungeonManager.GetInstance().PlayerAttack();
